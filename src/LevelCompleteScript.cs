@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelCompleteScript : MonoBehaviour
+{
+    public GameObject CompleteDialog;
+
+    public void CompleteCall()
+    {
+        CompleteDialog.SetActive(true);
+    }
+}
