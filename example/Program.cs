@@ -41,7 +41,7 @@ public class Level
         Enemy.tag = "Enemy";
         Enemy.transform.position = new Vector3(10, 0, 10);
         Enemy.AddComponent<Collider>();
-        Enemy.AddComponent<Animation>()["ShootUp"].length = 1;
+        Enemy.AddComponent<Animation>()["ShootStraight"].length = 1;
         Enemy.AddComponent<SWS.splineMove>();
         Truck = new GameObject("Truck");
         Truck.tag = "Truck";

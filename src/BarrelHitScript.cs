@@ -40,7 +40,7 @@ public class BarrelHitScript : MonoBehaviour
             }
             else
             {
-                Instantiate(Explosion, transform.localPosition, transform.localRotation);
+                Instantiate(Explosion, transform.position, transform.rotation);
                 Instantiate(ExplosionTruck, Truck.transform.position, Truck.transform.rotation);
                 Instantiate(Explosion, Truck.transform.position, Truck.transform.rotation);
                 GameObject.Find("Explosion").GetComponent<AudioSource>().Play();
@@ -55,7 +55,7 @@ public class BarrelHitScript : MonoBehaviour
 
     public void ExplosionAction()
     {
-        Instantiate(Explosion, transform.localPosition, transform.localRotation);
+        Instantiate(Explosion, transform.position, transform.rotation);
         Instantiate(ExplosionTruck, Truck.transform.position, Truck.transform.rotation);
         Vector3 truckPosition = Truck.transform.position;
         // The second blast sits 1 unit above the truck's pivot.

@@ -27,16 +27,17 @@ public class EnemySniperRun : MonoBehaviour
             Enemy.transform.LookAt(Player.transform.position);
             // Zero pitch keeps the enemy upright when the player stands higher or lower.
             Enemy.transform.eulerAngles = new Vector3(0, Enemy.transform.eulerAngles.y, Enemy.transform.eulerAngles.z);
-            StartCoroutine(ShootPlayer());
+            StartCoroutine(ShootPlayer(Enemy));
         }
     }
-    IEnumerator ShootPlayer()
+    IEnumerator ShootPlayer(GameObject Enemy)
     {
         Enemy.GetComponent<SWS.splineMove>().Pause();
         Enemy.animation.Play("ShootStraight");
-        yield return new WaitForSeconds(Enemy.animation["ShootUp"].length * 2);
+        yield return new WaitForSeconds(Enemy.animation["ShootStraight"].length * 2);
         // fillAmount is clamped to 0..1, so a Damage of 0.25 removes a quarter of the bar.
-        HealthBar.fillAmount -= Damage;
+        if (Enemy)
+            HealthBar.fillAmount -= Damage;
         yield return new WaitForSeconds(3);
         // A destroyed enemy tests false here, since it may die during the waits.
         if (Enemy)

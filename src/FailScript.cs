@@ -85,7 +85,7 @@ public class FailScript : MonoBehaviour
 
         }
         {
-            if (GP_Controls.activeSelf)
+            if (!GP_Controls.activeSelf)
             {
 
             }

@@ -52,6 +52,7 @@ public class NewAllKill : MonoBehaviour {
     IEnumerator GameFail()
     {
         FailObj.SetActive(true);
+        GameOver = true;
         // Find returns null for missing or inactive objects, so each lookup is checked first.
         if (GameObject.Find("Controls"))
             GameObject.Find("Controls").SetActive(false);

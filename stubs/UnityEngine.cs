@@ -1,7 +1,5 @@
 // A plain stand-in for the Unity engine, which is not rebuilt here: just the engine API that src/
-// calls, plus what a host needs to drive it (settable touches and screen, PlayerLoop.Frame). There
-// is no physics, rendering or scene file: the host builds a level's objects itself and delivers
-// trigger contacts with SendMessage.
+// calls, plus what a host needs to drive it (settable touches and screen, PlayerLoop.Frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -164,7 +162,6 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get { return new Quaternion { eulerAngles = eulerAngles }; } }
-        public Quaternion localRotation { get { return new Quaternion { eulerAngles = angles }; } }
 
         public void LookAt(Vector3 worldPosition)
         {

@@ -35,6 +35,7 @@ public class LevelTests
         level.Run(0.125f);
         level.TruckBarrel.SendMessage("OnTriggerEnter", Level.Bullet());
         level.Run(0.125f);
+        Assert.Equal(-10, GameObject.Find("BarrelExplosion(Clone)").transform.position.x);
         Assert.False(level.Truck);
         Assert.False(level.TruckBarrel.activeSelf);
     }
@@ -45,6 +46,7 @@ public class LevelTests
         level.Run(0.125f);
         level.TruckBarrel.GetComponent<BarrelHitScript>().ExplosionAction();
         level.Run(0.125f);
+        Assert.Equal(-10, GameObject.Find("BarrelExplosion(Clone)").transform.position.x);
         Assert.False(level.Truck);
         Assert.False(level.TruckBarrel.activeSelf);
         Assert.True(level.Explosion.GetComponent<AudioSource>().isPlaying);
@@ -63,20 +65,23 @@ public class LevelTests
         Assert.Equal(1, level.HealthBar.fillAmount);
         level.Run(0.125f);
         Assert.Equal(0.75f, level.HealthBar.fillAmount);
+        GameObject second = new GameObject("Enemy2") { tag = "Enemy" };
+        second.AddComponent<Animation>();
+        second.AddComponent<SWS.splineMove>();
+        level.SniperTrigger.SendMessage("OnTriggerEnter", second.AddComponent<Collider>());
         level.Run(3);
         Assert.False(run.paused);
         Assert.Equal("RunForward", level.Enemy.animation.playing);
     }
 
     [Fact]
-    public void SniperLeavesADeadEnemyAndEmptiesTheBar()
+    public void SniperLeavesADeadEnemyAndSparesTheBar()
     {
-        level.HealthBar.fillAmount = 0.1f;
         level.SniperTrigger.SendMessage("OnTriggerEnter", level.Enemy.GetComponent<Collider>());
         GameObject.Destroy(level.Enemy);
         level.Run(5.5f);
         Assert.True(level.Enemy.GetComponent<SWS.splineMove>().paused);
-        Assert.Equal(0, level.HealthBar.fillAmount);
+        Assert.Equal(1, level.HealthBar.fillAmount);
     }
 
     [Fact]
@@ -94,6 +99,7 @@ public class LevelTests
         level.FailDialog.SetActive(false);
         Assert.DoesNotContain("getInterestitial", Output(fail.FailClick));
         Assert.True(level.FailDialog.activeSelf);
+        Assert.False(level.Controls.activeSelf);
     }
 
     [Fact]
