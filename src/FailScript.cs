@@ -121,7 +121,7 @@ public class FailScript : MonoBehaviour
         Time.timeScale = 1f;
         yield return new WaitForSeconds(1f);
         // Reloads the current scene from scratch.
-        AsyncOperation async = Application.LoadLevelAsync(Application.loadedLevel);
+        Application.LoadLevelAsync(Application.loadedLevel);
     }
 
     IEnumerator MainMenu_Delay()
@@ -129,6 +129,6 @@ public class FailScript : MonoBehaviour
         Time.timeScale = 1f;
         yield return new WaitForSeconds(1f);
         // Index 0 is the first scene in the build list.
-        AsyncOperation async = Application.LoadLevelAsync(0);
+        Application.LoadLevelAsync(0);
     }
 }
