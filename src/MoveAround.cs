@@ -94,10 +94,10 @@ public class MoveAround : MonoBehaviour {
         {
 
             // Vertical drag is inverted. A 20-pixel frame delta at zoom 0 turns 2 degrees.
-            float TempY = Input.GetTouch(0).deltaPosition.y * -1 * RotationSpeedFactor;
-            float TempX = Input.GetTouch(0).deltaPosition.x * 1 * RotationSpeedFactor;
+            float verticalAngleOffset = Input.GetTouch(0).deltaPosition.y * -1 * RotationSpeedFactor;
+            float horizontalAngleOffset = Input.GetTouch(0).deltaPosition.x * 1 * RotationSpeedFactor;
 
-              transform.localEulerAngles = new Vector3(transform.localEulerAngles.x + TempY, transform.localEulerAngles.y + TempX, transform.localEulerAngles.z);
+              transform.localEulerAngles = new Vector3(transform.localEulerAngles.x + verticalAngleOffset, transform.localEulerAngles.y + horizontalAngleOffset, transform.localEulerAngles.z);
 
         }
 
